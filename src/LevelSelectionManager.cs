@@ -23,8 +23,8 @@ public class LevelSelectionManager : MonoBehaviour
     void InitLevels()
     {
         // Starts at 2 because level 1 never shows a lock; key "LEVEL-i" maps to levels[i - 1], so
-        // the last element is not checked here.
-        for (int i = 2; i <= levels.Length - 1; i++)
+        // i runs to levels.Length to check the last element too.
+        for (int i = 2; i <= levels.Length; i++)
         {
             if (PlayerPrefs.GetInt("LEVEL-" + i).Equals(1))
             {
