@@ -41,8 +41,9 @@ public static class Commands
                 Call(Find(words[1]), words[2], words.ElementAtOrDefault(3));
                 break;
             case "set":
-                FieldInfo field = Find(words[1]).GetType().GetField(words[2]);
-                field.SetValue(Find(words[1]), Argument(field.FieldType, words[3]));
+                Component target = Find(words[1]);
+                FieldInfo field = target.GetType().GetField(words[2]);
+                field.SetValue(target, Argument(field.FieldType, words[3]));
                 break;
             case "wait":
                 for (int i = 1; i < Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 30); i++)
