@@ -669,7 +669,7 @@ namespace UnityEngine.SceneManagement
             {
                 building = false;
             }
-            GameObject.all.Skip(first).ToList().ForEach(go => go.Refresh());
+            GameObject.all.Skip(first).Where(go => go.transform.parent == null).ToList().ForEach(go => go.Refresh());
             operation.isDone = true;
         }
     }
