@@ -108,7 +108,8 @@ public class ShopTests : Play
         Get<SpinWheelManager>().prize = Enumerable.Repeat(prize, 8).ToList();
         Run("call SpinWheelManager _FreeButton", "wait 4.5");
         Assert.False(Active("rewardPanel"));
-        Assert.Equal("11:59:59", Text("timeText"));
+        // SPINTIME keeps whole seconds, so the real clock may have passed one more.
+        Assert.Contains(Text("timeText"), new[] { "11:59:59", "11:59:58" });
         Run("wait 0.6");
         Assert.Equal(0, Obj("spinWheelPanel").transform.eulerAngles.z % 45, 3);
         Assert.True(Active("rewardPanel") && Active(panel));
@@ -120,18 +121,19 @@ public class ShopTests : Play
         Assert.False(Active("rewardPanel"));
     }
 
-    // The free spin comes back 12 hours after the last; until then the time left counts down.
+    // The free spin comes back 12 hours after the last; until then the time left counts down,
+    // a second further on where the real clock has passed one since SPINTIME was saved.
     [Theory]
-    [InlineData(13, 0, 0, 1, "00:00:00")]
-    [InlineData(2, 10, 5, 0, "09:49:54")]
-    public void FreeSpinReturnsAfterTwelveHours(int hours, int minutes, int seconds, int free, string time)
+    [InlineData(13, 0, 0, 1, "00:00:00", "00:00:00")]
+    [InlineData(2, 10, 5, 0, "09:49:54", "09:49:53")]
+    public void FreeSpinReturnsAfterTwelveHours(int hours, int minutes, int seconds, int free, string time, string secondLater)
     {
         Menu();
         PlayerPrefs.SetInt("FIRSTTIMESPIN", 1);
         PlayerPrefs.SetString("SPINTIME", DateTime.Now.Subtract(new TimeSpan(hours, minutes, seconds)).ToString());
         Run("call MainMenuManager _SpinWheelButton", "wait 0");
         Assert.Equal(free, Pref("FREESPIN"));
-        Assert.Equal(time, Text("timeText"));
+        Assert.Contains(Text("timeText"), new[] { time, secondLater });
     }
 
     [Fact]
