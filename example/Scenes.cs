@@ -122,7 +122,7 @@ public static class Scenes
     }
 
     // 30 objects named field[0] to field[29], each GameObject at its own position; each of the
-    // levels has a LockImage and three StarFilled children.
+    // levels has a LockImage (hidden on level 1, which is always open) and three StarFilled children.
     static Array Items(string name, Type element)
     {
         Array array = Array.CreateInstance(element, 30);
@@ -141,7 +141,7 @@ public static class Scenes
             array.SetValue(go, i);
             if (name == "levels")
             {
-                Child(go, "LockImage", true);
+                Child(go, "LockImage", i > 0);
                 Child(go, "StarFilled-1", false);
                 Child(go, "StarFilled-2", false);
                 Child(go, "StarFilled-3", false);

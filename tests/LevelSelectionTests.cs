@@ -15,7 +15,7 @@ public class LevelSelectionTests : Play
         PlayerPrefs.SetInt("LEVEL-3", 1);
         PlayerPrefs.SetInt("LEVEL-3STAR", 3);
         Run("call MainMenuManager _PlayButton");
-        Assert.Equal(new[] { true, false, false, true }, new[] { "levels[0]", "levels[1]", "levels[2]", "levels[3]" }.Select(level => Active(level + "/LockImage")));
+        Assert.Equal(new[] { false, false, false, true }, new[] { "levels[0]", "levels[1]", "levels[2]", "levels[3]" }.Select(level => Active(level + "/LockImage")));
         Assert.Equal(new[] { true, true, false }, new[] { "StarFilled-1", "StarFilled-2", "StarFilled-3" }.Select(star => Active("levels[1]/" + star)));
         Assert.True(Active("levels[2]/StarFilled-3"));
         Assert.Equal(5, Pref("BIGSTAR"));
