@@ -239,6 +239,7 @@ namespace UnityEngine
                 awake = true;
                 Send("Awake");
             }
+            // Awake may have destroyed or deactivated its own object (a duplicate singleton).
             if (enabled != live && gameObject.activeInHierarchy)
             {
                 live = enabled;
