@@ -58,8 +58,8 @@ public class LevelSelectionManager : MonoBehaviour
                 }
             }
 
-            // Each star count has its own awarded flag, so a level going from 1 to 3 stars adds 1
-            // then later 3 to BIGSTAR, giving 4 in total.
+            // Each star count has its own awarded flag, and a higher count adds only the stars above
+            // the count already added, so a level going from 1 to 3 stars adds 1 then 2, giving 3.
             totalStars = PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "STAR");
             if (totalStars == 1)
             {
@@ -77,7 +77,7 @@ public class LevelSelectionManager : MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED").Equals(0))
                 {
-                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars);
+                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars - PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED"));
                     PlayerPrefs.SetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED", 1);
 
                 }
@@ -87,7 +87,8 @@ public class LevelSelectionManager : MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "THREESTARAWARDED").Equals(0))
                 {
-                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars);
+                    int starsAdded = PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED").Equals(1) ? 2 : PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED");
+                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars - starsAdded);
                     PlayerPrefs.SetInt("LEVEL-" + (j + 1) + "THREESTARAWARDED", 1);
                 }
             }

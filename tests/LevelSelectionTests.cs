@@ -32,18 +32,24 @@ public class LevelSelectionTests : Play
         Assert.True(Active("levels[28]/LockImage"));
     }
 
-    // Each star count is added to BIGSTAR once: a level going from 1 to 3 stars adds 1, then 3.
+    // A level adds its stars to BIGSTAR once: going from 1 to 3 stars, or 1 to 2 to 3, adds 3 in all.
     [Fact]
     public void StarCountsAreAddedToBigStarOnceEach()
     {
         Menu();
         PlayerPrefs.SetInt("LEVEL-1STAR", 1);
+        PlayerPrefs.SetInt("LEVEL-2STAR", 1);
         Run("call MainMenuManager _PlayButton", "call MainMenuManager _BackToMainMenu", "call MainMenuManager _PlayButton");
-        Assert.Equal(1, Pref("BIGSTAR"));
+        Assert.Equal(2, Pref("BIGSTAR"));
         PlayerPrefs.SetInt("LEVEL-1STAR", 3);
+        PlayerPrefs.SetInt("LEVEL-2STAR", 2);
         Run("call MainMenuManager _BackToMainMenu", "call MainMenuManager _PlayButton", "call MainMenuManager _BackToMainMenu", "call MainMenuManager _PlayButton");
-        Assert.Equal(4, Pref("BIGSTAR"));
+        Assert.Equal(5, Pref("BIGSTAR"));
         Assert.Equal(1, Pref("LEVEL-1THREESTARAWARDED"));
+        PlayerPrefs.SetInt("LEVEL-2STAR", 3);
+        Run("call MainMenuManager _BackToMainMenu", "call MainMenuManager _PlayButton");
+        Assert.Equal(6, Pref("BIGSTAR"));
+        Assert.Equal("6", Text("totalStarsText"));
     }
 
     // The 11-20 page unlocks at 22 stars and the 21-30 page at 44.
