@@ -388,9 +388,9 @@ public class MissionSelectionManager : MonoBehaviour {
     {
         MusicController.Instance.PlayButtonSound();
 
-        // Starting costs 5 energy. With less than 5 the button only plays its sound and nothing
-        // else happens.
-        if (PlayerPrefs.GetInt("ENERGY") >= 5)
+        // Starting costs 5 energy. With less than 5, or while the energy animation of a start
+        // still plays, the button only plays its sound and nothing else happens.
+        if (PlayerPrefs.GetInt("ENERGY") >= 5 && !energyAnim.activeSelf)
         {
             PlayerPrefs.SetInt("ENERGY", PlayerPrefs.GetInt("ENERGY") - 5);
             // The shared top bar is refreshed right after the spend, so the new energy total shows
