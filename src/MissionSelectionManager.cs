@@ -62,13 +62,13 @@ public class MissionSelectionManager : MonoBehaviour {
                 PlayerPrefs.SetInt("ASSUALTPROMOTION", 1);      //Show promotion just in the first time entering the level, and set the promotion shown;
                 // Weapon models are hidden while the promotion panel covers the screen.
                 // _FreeButton and _CloseButton rebuild them afterwards.
-                foreach (GameObject weapos in primaryWeapons)
+                foreach (GameObject weapon in primaryWeapons)
                 {
-                    weapos.SetActive(false);
+                    weapon.SetActive(false);
                 }
-                foreach (GameObject weapons in secondaryWeapons)
+                foreach (GameObject weapon in secondaryWeapons)
                 {
-                    weapons.SetActive(false);
+                    weapon.SetActive(false);
                 }
                 assualtPromotionPanel.SetActive(true);
             }
@@ -86,13 +86,13 @@ public class MissionSelectionManager : MonoBehaviour {
             if (PlayerPrefs.GetInt("SNIPERPROMOTION").Equals(0))
             {
                 PlayerPrefs.SetInt("SNIPERPROMOTION", 1);       //Show promotion just in the first time entering the level, and set the promotion shown;
-                foreach (GameObject weapos in primaryWeapons)
+                foreach (GameObject weapon in primaryWeapons)
                 {
-                    weapos.SetActive(false);
+                    weapon.SetActive(false);
                 }
-                foreach (GameObject weapons in secondaryWeapons)
+                foreach (GameObject weapon in secondaryWeapons)
                 {
-                    weapons.SetActive(false);
+                    weapon.SetActive(false);
                 }
                 sniperPromotionPanel.SetActive(true);
             }
@@ -118,13 +118,13 @@ public class MissionSelectionManager : MonoBehaviour {
     void OnDisable()        //Codes executed when the panel is hidden
     {
         //Disable all weapon model
-        foreach (GameObject weapos in primaryWeapons)
+        foreach (GameObject weapon in primaryWeapons)
         {
-            weapos.SetActive(false);
+            weapon.SetActive(false);
         }
-        foreach (GameObject weapons in secondaryWeapons)
+        foreach (GameObject weapon in secondaryWeapons)
         {
-            weapons.SetActive(false);
+            weapon.SetActive(false);
         }
     }
 
@@ -142,9 +142,9 @@ public class MissionSelectionManager : MonoBehaviour {
     {
 
         //Primary
-        foreach (GameObject weapos in primaryWeapons)
+        foreach (GameObject weapon in primaryWeapons)
         {
-            weapos.SetActive(false);
+            weapon.SetActive(false);
         }
 
         // An unknown or empty weapon name matches no case, and that slot then shows no model.
@@ -183,9 +183,9 @@ public class MissionSelectionManager : MonoBehaviour {
         }
 
         //Secondary
-        foreach (GameObject weapos in secondaryWeapons)
+        foreach (GameObject weapon in secondaryWeapons)
         {
-            weapos.SetActive(false);
+            weapon.SetActive(false);
         }
 
         switch (PlayerPrefs.GetString("SECONDARYEQUIPPEDWEAPON"))
@@ -404,14 +404,14 @@ public class MissionSelectionManager : MonoBehaviour {
     {
         MusicController.Instance.PlayButtonSound();
 
-        string wepaonName;
+        string weaponName;
         int weaponIndex;
 
         // Swaps both the weapon name keys and the index keys together. Swapping only one pair
         // would leave the name and index pointing at different weapons.
-        wepaonName = PlayerPrefs.GetString("PRIMARYEQUIPPEDWEAPON");
+        weaponName = PlayerPrefs.GetString("PRIMARYEQUIPPEDWEAPON");
         PlayerPrefs.SetString("PRIMARYEQUIPPEDWEAPON", PlayerPrefs.GetString("SECONDARYEQUIPPEDWEAPON"));
-        PlayerPrefs.SetString("SECONDARYEQUIPPEDWEAPON", wepaonName);
+        PlayerPrefs.SetString("SECONDARYEQUIPPEDWEAPON", weaponName);
 
         weaponIndex = PlayerPrefs.GetInt("PRIMARYWEAPON");
         PlayerPrefs.SetInt("PRIMARYWEAPON", PlayerPrefs.GetInt("SECONDARYWEAPON"));
