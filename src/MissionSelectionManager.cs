@@ -516,9 +516,9 @@ public class MissionSelectionManager : MonoBehaviour {
             PlayerPrefs.SetInt("PRIMARYWEAPON", 5);
             // Sets damage, bullets and range to level 5, the same values listed in
             // assultPromotionGunLevel.
-            PlayerPrefs.SetInt(("MK16DAMAGELEVEL"), 5);
-            PlayerPrefs.SetInt(("MK16BULLETSLEVEL"), 5);
-            PlayerPrefs.SetInt(("MK16RANGELEVEL"), 5);
+            PlayerPrefs.SetInt("MK16DAMAGELEVEL", 5);
+            PlayerPrefs.SetInt("MK16BULLETSLEVEL", 5);
+            PlayerPrefs.SetInt("MK16RANGELEVEL", 5);
             // A value of 2 marks the promotion as accepted, as opposed to 1, which means it was
             // only shown.
             PlayerPrefs.SetInt("ASSUALTPROMOTION", 2);
@@ -532,9 +532,9 @@ public class MissionSelectionManager : MonoBehaviour {
             // 5 in every stat.
             PlayerPrefs.SetString("SECONDARYEQUIPPEDWEAPON", "DragonOv");
             PlayerPrefs.SetInt("SECONDARYWEAPON", 9);
-            PlayerPrefs.SetInt(("DragonOvDAMAGELEVEL"), 5);
-            PlayerPrefs.SetInt(("DragonOvBULLETSLEVEL"), 5);
-            PlayerPrefs.SetInt(("DragonOvRANGELEVEL"), 5);
+            PlayerPrefs.SetInt("DragonOvDAMAGELEVEL", 5);
+            PlayerPrefs.SetInt("DragonOvBULLETSLEVEL", 5);
+            PlayerPrefs.SetInt("DragonOvRANGELEVEL", 5);
             PlayerPrefs.SetInt("SNIPERPROMOTION", 2);
             sniperPromotionPanel.SetActive(false);
         }
