@@ -56,10 +56,9 @@ public class SpinWheelManager : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("FREESPIN").Equals(0))
         {
-            string temp = PlayerPrefs.GetString("SPINTIME");
             // SPINTIME is parsed with the current culture, the same culture DateTime.Now.ToString
             // used when saving it.
-            DateTime oldDate = Convert.ToDateTime(temp);
+            DateTime oldDate = Convert.ToDateTime(PlayerPrefs.GetString("SPINTIME"));
             DateTime newDate = DateTime.Now;
 
             TimeSpan difference = newDate.Subtract(oldDate);
