@@ -11,7 +11,7 @@ public class LevelSelectionManager : MonoBehaviour
     public Text totalStarsText;
 
     public GameObject[] levels;
-    int totalStars;
+    int levelStars;
 
     bool isOneStarAwarded, isTwoStarAwarded, isThreeStarAwarded;
 
@@ -60,35 +60,35 @@ public class LevelSelectionManager : MonoBehaviour
 
             // Each star count has its own awarded flag, and a higher count adds only the stars above
             // the count already added, so a level going from 1 to 3 stars adds 1 then 2, giving 3.
-            totalStars = PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "STAR");
-            if (totalStars == 1)
+            levelStars = PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "STAR");
+            if (levelStars == 1)
             {
                 if (PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED").Equals(0))
                 {
                     // BIGSTAR is a running total kept across sessions; the awarded flag stops the
                     // same count being added twice.
-                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars);
+                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + levelStars);
                     PlayerPrefs.SetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED", 1);
                 }
                 // A 1 or 2 star count skips the later checks; a value outside 1 to 3 adds nothing.
                 continue;
             }
-            if (totalStars == 2)
+            if (levelStars == 2)
             {
                 if (PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED").Equals(0))
                 {
-                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars - PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED"));
+                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + levelStars - PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED"));
                     PlayerPrefs.SetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED", 1);
 
                 }
                 continue;
             }
-            if (totalStars == 3)
+            if (levelStars == 3)
             {
                 if (PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "THREESTARAWARDED").Equals(0))
                 {
                     int starsAdded = PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "TWOSTARAWARDED").Equals(1) ? 2 : PlayerPrefs.GetInt("LEVEL-" + (j + 1) + "ONESTARAWARDED");
-                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + totalStars - starsAdded);
+                    PlayerPrefs.SetInt("BIGSTAR", PlayerPrefs.GetInt("BIGSTAR") + levelStars - starsAdded);
                     PlayerPrefs.SetInt("LEVEL-" + (j + 1) + "THREESTARAWARDED", 1);
                 }
             }
