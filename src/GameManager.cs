@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
         // The timer runs only during live play, so pause, fail and complete all stop it. The >= 0
         // guard stops it one frame after crossing zero, which leaves remainingTime slightly
         // negative. The star checks read that negative value as a missed time objective.
-        if ((remainingTime >= 0 && !isLevelFail && !isLevelComplete && !isLevelPause))
+        if (remainingTime >= 0 && !isLevelFail && !isLevelComplete && !isLevelPause)
         {
             remainingTime -= Time.deltaTime;
         }
